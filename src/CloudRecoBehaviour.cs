@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty subclass. All behaviour comes from CloudRecoAbstractBehaviour.
+/// </summary>
+public class CloudRecoBehaviour : CloudRecoAbstractBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty subclass. All behaviour comes from CylinderTargetAbstractBehaviour.
+/// </summary>
+public class CylinderTargetBehaviour : CylinderTargetAbstractBehaviour
+{
+}

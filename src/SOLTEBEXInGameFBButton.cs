@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SOLTEBEXInGameFBButton : MonoBehaviour {
+    [SerializeField] private SOLTEBEXGameOverPanel _gameOverPanel;
+}

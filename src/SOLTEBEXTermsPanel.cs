@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SOLTEBEXTermsPanel : SOLTEBEXMenuPanel {
+
+	public void back() {
+		SOLTEBEXMainMenu.shared.displayMenu(Menu.MenuMap);
+	}
+	
+}
