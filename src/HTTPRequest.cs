@@ -3,6 +3,10 @@ using System.Collections;
 using System;
 using System.Text;
 
+public enum HTTPMethod {
+	Get,
+	Post
+}
 
 /// <summary>
 /// Sends one request through WWW and raises success or failure when it finishes. A coroutine on a

@@ -1,5 +1,11 @@
 using UnityEngine;
 
+public enum AccountMenu
+{
+    AccountLogin,
+    AccountSignup
+}
+
 public class SOLTEBEXAccountPanel : SOLTEBEXMenuPanel
 {
     private static SOLTEBEXAccountPanel _shared = null;

@@ -5,7 +5,11 @@ using UnityEngine;
 public enum GameMode
 {
     GAME_AR_MODE = 0,
-    GAME_NORMAL_MODE
+    GAME_NORMAL_MODE,
+    levelRising,
+    // The scripts read the same two states under these names.
+    paused = GAME_AR_MODE,
+    play = GAME_NORMAL_MODE
 };
 public enum LightmapType{
     day = 0,

@@ -1,6 +1,14 @@
 using UnityEngine;
 using System.Collections.Generic;
  
+public enum HudMenu
+{
+    GameOverPanel,
+    HUDPanel,
+    PausePanel,
+    TrackingPanel
+}
+ 
 public class SOLTEBEXHudManager : MonoBehaviour 
 {
     [SerializeField] SOLTEBEXMenuPanel _gameOverPanel;

@@ -106,7 +106,7 @@ public class SOLTEBEXLoginPanel : SOLTEBEXMenuPanel {
 			SOLTEBEXFlurryAnalytics analytics = SOLTEBEXFlurryAnalytics.GetShared();
 			analytics.logEvent(FlurryEvent.FlurryAPILogin);
 		}, (request, response) => {
-			error (response.message);
+			this.error (response.message);
 		});
 	}
 	

@@ -1,5 +1,13 @@
 using UnityEngine;
 
+public enum Menu {
+	MenuMap,
+	MenuTerms,
+	MenuLevel,
+	MenuAccount,
+	MenuInstructions
+}
+
 public class SOLTEBEXMainMenu : MonoBehaviour {
 	
 	static private SOLTEBEXMainMenu _shared = null;
@@ -42,7 +50,7 @@ public class SOLTEBEXMainMenu : MonoBehaviour {
 		_loginPopup.setEnabled(false);
 		_prefixPopup.setEnabled(false);
 		displayMenu(Menu.MenuMap);
-		
+		FB.Init(InitComplete);
 	}	
 	
 	private void InitComplete() {

@@ -1,5 +1,10 @@
 using UnityEngine;
 
+public interface ILandmineDelegate
+{
+	void OnLandmineExpired( GameObject landmine );
+}
+
 /// <summary>
 /// Travels along its forward axis until it collides; after landing it lures zombies and explodes
 /// once _duration seconds have passed.

@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public interface IHDAPrefixButtonDelegate {
+	void OnPrefixSelected(string prefix);
+}
+
 public class SOLTEBEXPrefixButton : MonoBehaviour {
 	
 	[SerializeField]

@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public interface IHDAPrefixPopupDelegate {
+	void OnPopupClosed();
+}
+
 public class SOLTEBEXPrefixPopup : SOLTEBEXMenuPanel, IHDAPrefixButtonDelegate {
 	
 	static private SOLTEBEXPrefixPopup _shared = null;

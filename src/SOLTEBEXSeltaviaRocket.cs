@@ -1,5 +1,10 @@
 using UnityEngine;
 
+public interface IRocketDelegate
+{
+	void onRocketHit( GameObject rocket );
+}
+
 public class SOLTEBEXSeltaviaRocket : MonoBehaviour
 {
 	private IRocketDelegate _delegate;

@@ -1,5 +1,12 @@
 using UnityEngine;
 
+public enum WeaponType
+{
+	Machinegun,
+	Landmine_Launcher,
+	Seltavia_Launcher
+}
+
 /// <summary>
 /// Base weapon: handles fire rate, ammo, ammo-box pickup and recoil; subclasses override fireWeapon
 /// for the shot itself.

@@ -2,6 +2,24 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+public enum ZombieState
+{
+	ZombieIdle,
+	// Walking is the same state as idle: both walk forward to the current target.
+	ZombieWalking = ZombieIdle,
+	ZombieHungry,
+	ZombieEating,
+	ZombieAttacking,
+	ZombieDead
+}
+
+public interface IZombieDelegate
+{
+	void OnEndpointReached( SOLTEBEXZombie zombie );
+	void OnZombieKilled( SOLTEBEXZombie zombie );
+	void OnZombieAttack( SOLTEBEXZombie zombie );
+}
+
 /// <summary>
 /// Enemy that walks to the pizza shop, can be lured by landmines, flashes red when hit and attacks
 /// on a timer once it reaches the shop.

@@ -1,0 +1,4 @@
+public interface IDamageReciever
+{
+	void OnRecieveDamage( int damage );
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Waypoint where zombies appear; they start toward its destination.
+/// </summary>
+public class SOLTEBEXSpawnPoint : SOLTEBEXWaypoint
+{
+}
