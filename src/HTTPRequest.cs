@@ -91,7 +91,7 @@ public class HTTPRequest {
 			if (isCanceling) {
 				isCanceling = false;
 				GameObject.Destroy(requestBehaviour.gameObject);
-				break;
+				yield break;
 			}
 
 			yield return null;
