@@ -17,9 +17,10 @@ public static class Commands
 
 	public static string Run(string line)
 	{
-		string[] w = (line ?? string.Empty).Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		line = line.Trim();
+		string[] w = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return string.Empty;
-		string rest = w.Length > 1 ? line.Trim().Substring(w[0].Length).Trim() : string.Empty;
+		string rest = line.Substring(w[0].Length).Trim();
 		try
 		{
 			switch (w[0])
@@ -46,7 +47,7 @@ public static class Commands
 		}
 		catch (Exception e)
 		{
-			return line.Trim() + ": " + e.Message;
+			return line + ": " + e.Message;
 		}
 	}
 
@@ -81,12 +82,9 @@ public static class Commands
 
 	static object Parse(string s)
 	{
-		bool b;
-		int i;
-		float f;
-		if (bool.TryParse(s, out b)) return b;
-		if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
-		if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
+		if (bool.TryParse(s, out bool b)) return b;
+		if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) return i;
+		if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
 		return s;
 	}
 
@@ -107,8 +105,7 @@ public static class Commands
 		List<KeyCode> codes = new List<KeyCode>();
 		foreach (string k in keys.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 		{
-			KeyCode code;
-			if (!Enum.TryParse(k, true, out code)) return "unknown key " + k + " (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + ")";
+			if (!Enum.TryParse(k, true, out KeyCode code)) return "unknown key " + k + " (" + string.Join(", ", Enum.GetNames(typeof(KeyCode))) + ")";
 			codes.Add(code);
 		}
 		if (codes.Count == 0) return "usage: key <KeyCode>...";
@@ -142,8 +139,7 @@ public static class Commands
 
 	static string Wait(string text)
 	{
-		float seconds;
-		if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "usage: wait <seconds>";
+		if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return "usage: wait <seconds>";
 		Stopwatch clock = Stopwatch.StartNew();
 		int frames = (int)Math.Round(seconds / Step);
 		for (int i = 1; i <= frames && !EngineHost.quitRequested; i++)

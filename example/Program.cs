@@ -10,9 +10,11 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Screen.width = args.Length > 1 ? int.Parse(args[0]) : 1024;
-		Screen.height = args.Length > 1 ? int.Parse(args[1]) : 768;
-		Screen.dpi = 132;
+		if (args.Length > 1)
+		{
+			Screen.width = int.Parse(args[0]);
+			Screen.height = int.Parse(args[1]);
+		}
 		Scenes.Register();
 		Commands.Paced = true;
 

@@ -23,7 +23,7 @@ public static class FB {
 	public static void Init(InitDelegate onInitComplete) {
 		_initialized = true;
 		Debug.Log("Facebook: initialized");
-		if(onInitComplete != null) onInitComplete();
+		onInitComplete();
 	}
 
 	public static void Login(string scope, FacebookDelegate callback) {
@@ -43,7 +43,7 @@ public static class FB {
 			result.Text = json.ToString();
 			Debug.Log("Facebook: logged in " + name + " (" + id + ") for " + scope);
 		}
-		if(callback != null) callback(result);
+		callback(result);
 	}
 
 	private static string Setting(string name, string fallback) {

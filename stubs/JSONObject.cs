@@ -21,17 +21,10 @@ public class JSONObject {
 	public JSONObject() {}
 
 	// Text that is not JSON gives an object with no fields.
-	public JSONObject(string text) : this(text, false) {}
-
-	public JSONObject(string text, bool strict) {
-		if(string.IsNullOrEmpty(text)) return;
+	public JSONObject(string text, bool strict = false) {
 		try {
 			using(JsonDocument doc = JsonDocument.Parse(text)) Read(doc.RootElement);
-		} catch(System.Exception) {
-			type = Type.OBJECT;
-			list.Clear();
-			keys.Clear();
-		}
+		} catch(System.Exception) {}
 	}
 
 	public JSONObject(Dictionary<string, string> fields) {
@@ -88,20 +81,26 @@ public class JSONObject {
 	}
 
 	public bool HasField(string name) {
-		return type == Type.OBJECT && keys.Contains(name);
+		return keys.Contains(name);
 	}
 
 	// The field's node, or null when the field is missing.
 	public JSONObject this[string name] {
 		get {
-			int i = type == Type.OBJECT ? keys.IndexOf(name) : -1;
+			int i = keys.IndexOf(name);
 			return i < 0 ? null : list[i];
 		}
 	}
 
-	public void AddField(string name, string value) {
+	private static JSONObject Node(Type type) {
 		JSONObject node = new JSONObject();
-		if(value == null) node.type = Type.NULL; else node.SetString(value);
+		node.type = type;
+		return node;
+	}
+
+	public void AddField(string name, string value) {
+		JSONObject node = Node(Type.NULL);
+		if(value != null) node.SetString(value);
 		AddField(name, node);
 	}
 
@@ -112,20 +111,15 @@ public class JSONObject {
 	}
 
 	public void AddField(string name, bool value) {
-		JSONObject node = new JSONObject();
-		node.type = Type.BOOL;
+		JSONObject node = Node(Type.BOOL);
 		node.b = value;
 		AddField(name, node);
 	}
 
 	// A null node is written as JSON null.
 	public void AddField(string name, JSONObject value) {
-		if(value == null) {
-			value = new JSONObject();
-			value.type = Type.NULL;
-		}
 		keys.Add(name);
-		list.Add(value);
+		list.Add(value ?? Node(Type.NULL));
 	}
 
 	public override string ToString() {

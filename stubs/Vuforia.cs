@@ -8,15 +8,12 @@ public interface ITrackableEventHandler {
 }
 
 public class TrackableBehaviour : MonoBehaviour {
-	public enum Status { UNKNOWN, UNDEFINED, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
+	public enum Status { UNKNOWN, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
 
-	private Status _status = Status.UNKNOWN;
-	private List<ITrackableEventHandler> _handlers;
-
-	public Status CurrentStatus { get { return _status; } }
+	private Status _status;
+	private List<ITrackableEventHandler> _handlers = new List<ITrackableEventHandler>();
 
 	public void RegisterTrackableEventHandler(ITrackableEventHandler handler) {
-		if(_handlers == null) _handlers = new List<ITrackableEventHandler>();
 		_handlers.Add(handler);
 	}
 
@@ -24,7 +21,6 @@ public class TrackableBehaviour : MonoBehaviour {
 	public void SetStatus(Status newStatus) {
 		Status previous = _status;
 		_status = newStatus;
-		if(_handlers == null) return;
 		foreach(ITrackableEventHandler handler in _handlers.ToArray()) {
 			handler.OnTrackableStateChanged(previous, newStatus);
 		}

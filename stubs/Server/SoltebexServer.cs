@@ -11,6 +11,7 @@ using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Threading;
+using Reply = (int Status, string Json);
 
 public class SoltebexServer : IDisposable
 {
@@ -90,7 +91,7 @@ public class SoltebexServer : IDisposable
             using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
             string path = request.Url.AbsolutePath.Trim('/');
             string query = request.Url.Query.TrimStart('?');
-            (int Status, string Json) reply;
+            Reply reply;
             lock (_lock) reply = Route(request.HttpMethod, path, ParseForm(body), ParseForm(query), request.Headers["Authorization"]);
             byte[] bytes = Encoding.UTF8.GetBytes(reply.Json);
             context.Response.StatusCode = reply.Status;
@@ -119,7 +120,7 @@ public class SoltebexServer : IDisposable
         return form;
     }
 
-    (int Status, string Json) Route(string method, string path, Dictionary<string, string> form, Dictionary<string, string> query, string authorization)
+    Reply Route(string method, string path, Dictionary<string, string> form, Dictionary<string, string> query, string authorization)
     {
         if (method == "POST" && path == "customers") return CreateCustomer(form);
         if (method == "POST" && path == "customers/authenticate") return Authenticate(form);
@@ -131,11 +132,10 @@ public class SoltebexServer : IDisposable
         return Refuse(404, "No such endpoint: " + method + " /" + path);
     }
 
-    (int Status, string Json) CreateCustomer(Dictionary<string, string> form)
+    Reply CreateCustomer(Dictionary<string, string> form)
     {
-        string missing = Missing(form, SignupFields);
-        if (missing != null) return Refuse(400, "Missing field: " + missing);
-        if (_customers.Any(c => string.Equals(c.Email, form["email"], StringComparison.OrdinalIgnoreCase)))
+        if (Missing(form, SignupFields) is Reply no) return no;
+        if (ByEmail(form["email"]) != null)
             return Refuse(409, "Email already registered");
         Customer customer = new Customer
         {
@@ -151,23 +151,21 @@ public class SoltebexServer : IDisposable
         return Accept("Account created", new { customer = Describe(customer) });
     }
 
-    (int Status, string Json) Authenticate(Dictionary<string, string> form)
+    Reply Authenticate(Dictionary<string, string> form)
     {
-        string missing = Missing(form, "email", "password");
-        if (missing != null) return Refuse(400, "Missing field: " + missing);
-        Customer customer = _customers.FirstOrDefault(c => string.Equals(c.Email, form["email"], StringComparison.OrdinalIgnoreCase));
+        if (Missing(form, "email", "password") is Reply no) return no;
+        Customer customer = ByEmail(form["email"]);
         if (customer == null || customer.Password != form["password"]) return Refuse(401, "Invalid email or password");
         string token = Guid.NewGuid().ToString("N");
         _tokens[token] = customer;
         return Accept("Logged in", new { customer = Describe(customer) }, token);
     }
 
-    (int Status, string Json) CompleteLevel(Dictionary<string, string> form, string authorization)
+    Reply CompleteLevel(Dictionary<string, string> form, string authorization)
     {
         Customer customer = CustomerFor(authorization);
         if (customer == null) return Refuse(401, "Invalid or missing access token");
-        string missing = Missing(form, "level_id", "score", "health");
-        if (missing != null) return Refuse(400, "Missing field: " + missing);
+        if (Missing(form, "level_id", "score", "health") is Reply no) return no;
         if (!int.TryParse(form["level_id"], out int level) || !int.TryParse(form["score"], out _) || !int.TryParse(form["health"], out _))
             return Refuse(400, "level_id, score and health must be whole numbers");
         bool rewarded = _rewardedLevels.Add(customer.Id + "/" + level);
@@ -185,22 +183,20 @@ public class SoltebexServer : IDisposable
         });
     }
 
-    (int Status, string Json) ShareReward(Dictionary<string, string> form, string authorization)
+    Reply ShareReward(Dictionary<string, string> form, string authorization)
     {
         Customer customer = CustomerFor(authorization);
         if (customer == null) return Refuse(401, "Invalid or missing access token");
-        string missing = Missing(form, "email", "completed_level_id");
-        if (missing != null) return Refuse(400, "Missing field: " + missing);
+        if (Missing(form, "email", "completed_level_id") is Reply no) return no;
         Completion completion = int.TryParse(form["completed_level_id"], out int id) ? _completions.FirstOrDefault(c => c.Id == id) : null;
         if (completion == null || completion.Customer != customer || !completion.Rewarded)
             return Refuse(403, "No reward of yours to share for that completed level");
         return Accept("Reward shared with " + form["email"], new { completed_level_id = completion.Id, email = form["email"] });
     }
 
-    (int Status, string Json) PostScore(Dictionary<string, string> form)
+    Reply PostScore(Dictionary<string, string> form)
     {
-        string missing = Missing(form, "access_token", "score");
-        if (missing != null) return Refuse(400, "Missing field: " + missing);
+        if (Missing(form, "access_token", "score") is Reply no) return no;
         (string Id, string Name)? user = FacebookUser(form["access_token"]);
         if (user == null) return Refuse(401, "Invalid access token");
         if (!int.TryParse(form["score"], out int score)) return Refuse(400, "score must be a whole number");
@@ -209,13 +205,15 @@ public class SoltebexServer : IDisposable
         return Accept("Score saved", new { score = best });
     }
 
-    (int Status, string Json) ListScores(Dictionary<string, string> query)
+    Reply ListScores(Dictionary<string, string> query)
     {
         if (!query.TryGetValue("access_token", out string token) || FacebookUser(token) == null) return Refuse(401, "Invalid access token");
         var data = _scores.OrderByDescending(s => s.Value.Score)
             .Select(s => new { user = new { name = s.Value.Name, id = s.Key }, score = s.Value.Score });
         return (200, JsonSerializer.Serialize(new { data }, JsonOptions));
     }
+
+    Customer ByEmail(string email) => _customers.FirstOrDefault(c => string.Equals(c.Email, email, StringComparison.OrdinalIgnoreCase));
 
     // The Facebook stand-in's token: "fb." + user id + "." + the UTF-8 bytes of the user's name in hex.
     static (string Id, string Name)? FacebookUser(string token)
@@ -237,9 +235,11 @@ public class SoltebexServer : IDisposable
         return colon >= 0 && _tokens.TryGetValue(decoded.Substring(colon + 1), out Customer customer) ? customer : null;
     }
 
-    static string Missing(Dictionary<string, string> form, params string[] keys)
+    // A 400 naming the first field that is missing or empty, or null.
+    static Reply? Missing(Dictionary<string, string> form, params string[] keys)
     {
-        return keys.FirstOrDefault(k => !form.TryGetValue(k, out string value) || value.Length == 0);
+        string missing = keys.FirstOrDefault(k => !form.TryGetValue(k, out string value) || value.Length == 0);
+        return missing == null ? null : Refuse(400, "Missing field: " + missing);
     }
 
     static object Describe(Customer c)
@@ -256,11 +256,11 @@ public class SoltebexServer : IDisposable
         };
     }
 
-    static (int Status, string Json) Accept(string message, object payload, string token = "") => Envelope(200, true, message, payload, token);
+    static Reply Accept(string message, object payload, string token = "") => Envelope(200, true, message, payload, token);
 
-    static (int Status, string Json) Refuse(int status, string message) => Envelope(status, false, message, new { }, "");
+    static Reply Refuse(int status, string message) => Envelope(status, false, message, new { }, "");
 
-    static (int Status, string Json) Envelope(int status, bool success, string message, object payload, string token)
+    static Reply Envelope(int status, bool success, string message, object payload, string token)
     {
         return (status, JsonSerializer.Serialize(new { status, success, message, payload, token }, JsonOptions));
     }

@@ -16,15 +16,14 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parent_; }
+			// The object keeps its pose in the world.
 			set
 			{
-				if (ReferenceEquals(value, parent_)) return;
 				Vector3 p = position, s = lossyScale;
 				Quaternion r = rotation;
 				if (parent_ != null) parent_.children.Remove(this);
 				parent_ = value;
 				if (value != null) value.children.Add(this);
-				if (value != null && value.gameObject.isAsset) EngineHost.MarkAsset(gameObject);
 				position = p;
 				rotation = r;
 				localScale = value == null ? s : Vector3.Div(s, value.lossyScale);
@@ -41,7 +40,7 @@ namespace UnityEngine
 			get { return parent_ == null ? localRotation : parent_.rotation * localRotation; }
 			set { localRotation = parent_ == null ? value : Quaternion.Inverse(parent_.rotation) * value; }
 		}
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
+		public Vector3 localEulerAngles { set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 		public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
 		public Vector3 up { get { return rotation * new Vector3(0, 1, 0); } }
@@ -55,13 +54,12 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: the frame loop driven by the host (EngineHost), messages, scenes, Application, Time, Input, Screen, Debug.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -11,7 +10,7 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<(Object obj, float at)> pendingDestroy = new List<(Object, float)>();
+		internal static readonly List<(GameObject go, float at)> pendingDestroy = new List<(GameObject, float)>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<(MonoBehaviour mb, string name, float at)> invokes = new List<(MonoBehaviour, string, float)>();
 		internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
@@ -30,8 +29,8 @@ namespace UnityEngine
 			objects.Remove(go);
 			foreach (Transform c in go.transform.children) MarkAsset(c.gameObject);
 		}
-		public static GameObject Find(string name) { return objects.FirstOrDefault(o => !o.destroyed && o.name == name); }
-		public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(o => !o.destroyed).ToArray(); } }
+		public static GameObject Find(string name) { return objects.FirstOrDefault(o => o.name == name); }
+		public static IEnumerable<GameObject> SceneObjects { get { return objects.ToArray(); } }
 
 		public static void Frame(float deltaTime)
 		{
@@ -43,12 +42,12 @@ namespace UnityEngine
 			nextKeys.Clear();
 			foreach (Behaviour b in Behaviours())
 			{
-				if (b.destroyed || !b.gameObject.live) continue;
+				if (!b.gameObject.live) continue;
 				if (!b.awoken) Awake(b);
 				if (!b.started && b.enabled) { b.started = true; Send(b, "Start", null, false); }
 			}
 			foreach (Behaviour b in Behaviours())
-				if (b.started && b.enabled && !b.destroyed && b.gameObject.live) Send(b, "Update", null, false);
+				if (b.started && b.enabled && b.gameObject.live) Send(b, "Update", null, false);
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!c.done && frame > c.frame && Time.time >= c.until) Step(c);
 			coroutines.RemoveAll(c => c.done);
@@ -56,7 +55,7 @@ namespace UnityEngine
 				if (Time.time >= i.at) { invokes.Remove(i); if (i.mb) Send(i.mb, i.name, null, false); }
 			Physics.Events();
 			foreach (var d in pendingDestroy.ToArray())
-				if (Time.time >= d.at) { pendingDestroy.Remove(d); DestroyNow(d.obj); }
+				if (Time.time >= d.at) { pendingDestroy.Remove(d); DestroyNow(d.go); }
 			if (pendingLevel >= 0) Load();
 		}
 
@@ -85,7 +84,6 @@ namespace UnityEngine
 		// Calls the method of that name found first from the component's class up through its bases.
 		internal static void Send(Component c, string name, object arg, bool hasArg)
 		{
-			if (c.destroyed) return;
 			Type type = c.GetType();
 			if (!methods.TryGetValue((type, name), out MethodInfo m))
 			{
@@ -119,24 +117,14 @@ namespace UnityEngine
 			c.until = y is WaitForSeconds w ? Time.time + w.seconds : 0;
 		}
 
-		internal static void DestroyNow(Object obj)
+		static void DestroyNow(GameObject go)
 		{
-			if (obj.destroyed) return;
-			if (obj is GameObject go)
-			{
-				foreach (Transform t in go.transform.children.ToArray()) DestroyNow(t.gameObject);
-				foreach (Component c in go.components) { if (c.awoken) Send(c, "OnDestroy", null, false); c.destroyed = true; }
-				go.destroyed = true;
-				if (go.transform.parent_ != null) go.transform.parent_.children.Remove(go.transform);
-				objects.Remove(go);
-			}
-			else if (obj is Component c && !(c is Transform))
-			{
-				if (c.awoken) Send(c, "OnDestroy", null, false);
-				c.destroyed = true;
-				c.gameObject.components.Remove(c);
-			}
-			else if (!(obj is Component)) obj.destroyed = true;
+			if (go.destroyed) return;
+			foreach (Transform t in go.transform.children.ToArray()) DestroyNow(t.gameObject);
+			foreach (Component c in go.components) { if (c.awoken) Send(c, "OnDestroy", null, false); c.destroyed = true; }
+			go.destroyed = true;
+			if (go.transform.parent_ != null) go.transform.parent_.children.Remove(go.transform);
+			objects.Remove(go);
 			coroutines.RemoveAll(co => co.owner.destroyed);
 		}
 

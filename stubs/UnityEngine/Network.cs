@@ -23,13 +23,7 @@ namespace UnityEngine
 				req.Content = new ByteArrayContent(postData);
 				req.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
 			}
-			if (headers != null)
-				foreach (DictionaryEntry h in headers)
-					if (!req.Headers.TryAddWithoutValidation(h.Key.ToString(), h.Value.ToString()) && req.Content != null)
-					{
-						req.Content.Headers.Remove(h.Key.ToString());
-						req.Content.Headers.TryAddWithoutValidation(h.Key.ToString(), h.Value.ToString());
-					}
+			foreach (DictionaryEntry h in headers) req.Headers.TryAddWithoutValidation(h.Key.ToString(), h.Value.ToString());
 			Task.Run(async () =>
 			{
 				try

@@ -10,29 +10,26 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int _nextId;
-		[NonSerialized] internal int id = ++_nextId;
-		[NonSerialized] internal bool destroyed;
-		string _name;
-		public virtual string name { get { return _name; } set { _name = value; } }
+		internal bool destroyed;
+		public string name { get; set; }
 
 		static bool Dead(Object o) { return (object)o == null || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return Dead(a) || Dead(b) ? Dead(a) && Dead(b) : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !Dead(o); }
 
-		public static Object Instantiate(Object original) { return Copy.Run(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Copy.Run(original, position, rotation); }
-		public static void Destroy(Object obj) { Destroy(obj, 0); }
-		public static void Destroy(Object obj, float t) { if (obj) EngineHost.pendingDestroy.Add((obj, Time.time + t)); }
+		public static Object Instantiate(GameObject original) { return Copy.Run(original, null, null); }
+		public static Object Instantiate(GameObject original, Vector3 position, Quaternion rotation) { return Copy.Run(original, position, rotation); }
+		public static void Destroy(GameObject obj) { Destroy(obj, 0); }
+		public static void Destroy(GameObject obj, float t) { if (obj) EngineHost.pendingDestroy.Add((obj, Time.time + t)); }
 	}
 
 	public class GameObject : Object
 	{
 		public string tag = "Untagged";
 		public int layer;
-		[NonSerialized] internal bool activeSelf_ = true, isAsset;
-		[NonSerialized] internal List<Component> components = new List<Component>();
+		internal bool activeSelf_ = true, isAsset;
+		internal List<Component> components = new List<Component>();
 		public Transform transform { get; internal set; }
 
 		public GameObject() : this("New Game Object") { }
@@ -94,13 +91,11 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool awoken;
 		[field: NonSerialized] public GameObject gameObject { get; internal set; }
-		public Transform transform { get { return gameObject == null ? null : gameObject.transform; } }
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public Transform transform { get { return gameObject.transform; } }
+		public string tag { get { return gameObject.tag; } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
@@ -129,10 +124,8 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Run(Object original, Vector3? position, Quaternion? rotation)
+		internal static GameObject Run(GameObject src, Vector3? position, Quaternion? rotation)
 		{
-			GameObject src = original is Component oc ? oc.gameObject : original as GameObject;
-			if (src == null) throw new ArgumentException("Instantiate: only GameObjects and components can be copied");
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject root = Shell(src, null, map);
 			foreach (KeyValuePair<Object, Object> p in map.ToArray())
@@ -141,7 +134,7 @@ namespace UnityEngine
 			root.transform.localPosition = position ?? src.transform.position;
 			root.transform.localRotation = rotation ?? src.transform.rotation;
 			if (!EngineHost.building) EngineHost.AwakeAll(root);
-			return map[original];
+			return root;
 		}
 
 		static GameObject Shell(GameObject src, Transform parent, Dictionary<Object, Object> map)
@@ -176,12 +169,6 @@ namespace UnityEngine
 		static object Value(object v, Dictionary<Object, Object> map)
 		{
 			if (v is Object o) return map.TryGetValue(o, out Object n) ? n : o;
-			if (v is Array a)
-			{
-				Array r = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) r.SetValue(Value(a.GetValue(i), map), i);
-				return r;
-			}
 			if (v is IList l && v.GetType().IsGenericType)
 			{
 				IList r = (IList)Activator.CreateInstance(v.GetType());
@@ -194,7 +181,6 @@ namespace UnityEngine
 				foreach (DictionaryEntry e in d) r[e.Key] = Value(e.Value, map);
 				return r;
 			}
-			if (v is AnimationState s) return s.Clone();
 			return v;
 		}
 	}

@@ -19,7 +19,6 @@ namespace UnityEngine
 		internal override (Vector3 min, Vector3 max) Box()
 		{
 			Vector3 s = transform.lossyScale, c = transform.position + Vector3.Scale(s, center), h = Vector3.Scale(s, size) / 2;
-			h = new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z));
 			return (c - h, c + h);
 		}
 	}
@@ -27,10 +26,9 @@ namespace UnityEngine
 	public class CharacterController : Collider
 	{
 		public float radius = 0.5f, height = 2;
-		public Vector3 center;
 		internal override (Vector3 min, Vector3 max) Box()
 		{
-			Vector3 c = transform.position + center, h = new Vector3(radius, height / 2, radius);
+			Vector3 c = transform.position, h = new Vector3(radius, height / 2, radius);
 			return (c - h, c + h);
 		}
 		// Moves axis by axis; a step is refused when it would run into a solid collider it was not already touching.
@@ -54,7 +52,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct Ray
@@ -67,8 +64,7 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point, normal;
-		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -78,7 +74,7 @@ namespace UnityEngine
 		internal static void Reset() { touching.Clear(); }
 		internal static List<Collider> Live()
 		{
-			return EngineHost.objects.Where(o => o.live).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
+			return EngineHost.objects.Where(o => o.live).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 		}
 		internal static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b)
 		{
@@ -104,9 +100,8 @@ namespace UnityEngine
 				{
 					Collider a = cs[i], b = cs[j];
 					if (!Overlap(boxes[i], boxes[j]) || Related(a, b) || (bodies[i] != null && ReferenceEquals(bodies[i], bodies[j]))) continue;
-					var key = a.id < b.id ? (a, b) : (b, a);
-					now.Add(key);
-					bool first = !touching.Contains(key);
+					now.Add((a, b));
+					bool first = !touching.Contains((a, b));
 					if (a.isTrigger || b.isTrigger)
 					{
 						string m = first ? "OnTriggerEnter" : "OnTriggerStay";
@@ -153,7 +148,7 @@ namespace UnityEngine
 				best = near;
 				float[] n = new float[3];
 				n[axis] = Get(ray.direction, axis) > 0 ? -1 : 1;
-				hitInfo = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near, normal = new Vector3(n[0], n[1], n[2]) };
+				hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * near, normal = new Vector3(n[0], n[1], n[2]) };
 			}
 			return hitInfo.collider != null;
 		}
