@@ -42,9 +42,9 @@ public class HTTPRequest {
 
 	public void execute() {
 
-		// A non-empty form replaces data with UTF-8 key=value pairs, each followed by '&'. For
-		// example, a=1 and b=2 give "a=1&b=2&", in Hashtable order. Form values must be strings,
-		// or the cast throws.
+		// A non-empty form replaces data with UTF-8 key=value pairs, each URL-escaped and followed by
+		// '&'. For example, a=1 and b=2 give "a=1&b=2&", in Hashtable order. Form values must be
+		// strings, or the cast throws.
 		if (form.Count > 0) {
 
 		 Debug.Log("Form");
@@ -52,11 +52,10 @@ public class HTTPRequest {
 				foreach (string key in form.Keys) {
 					 
 					string value = (string)form [key];
-					keyValues += String.Format("{0}={1}&", key, value);
+					keyValues += String.Format("{0}={1}&", WWW.EscapeURL(key), WWW.EscapeURL(value));
 					
 				
 				}
-				Debug.Log (keyValues);
 			
 			 data = System.Text.Encoding.UTF8.GetBytes(keyValues);
 					
@@ -65,7 +64,7 @@ public class HTTPRequest {
 		// The coroutine needs a live MonoBehaviour. Each request gets its own GameObject, which is
 		// destroyed when the routine ends.
 		GameObject go = new GameObject ("HTTPRequest");
-		requestBehaviour = go.AddComponent<MonoBehaviour> ();
+		requestBehaviour = go.AddComponent<HTTPRequestBehaviour> ();
 		requestBehaviour.StartCoroutine (requestRoutine (www));
 	
 		}
@@ -74,7 +73,7 @@ public class HTTPRequest {
 
 		WWW www = new WWW (url, newForm.data, headers);
 		GameObject go = new GameObject ("HTTPRequest");
-		requestBehaviour = go.AddComponent<MonoBehaviour> ();
+		requestBehaviour = go.AddComponent<HTTPRequestBehaviour> ();
 		requestBehaviour.StartCoroutine (requestRoutine (www));
 		
 	}
@@ -102,8 +101,13 @@ public class HTTPRequest {
 			Debug.Log(www.text);
 			HTTPResponse response = new HTTPResponse(www.text);
 
-			// Both events need a subscriber, because invoking an event with no handlers throws.
-			success(this, response);
+			// Both events need a subscriber, because invoking an event with no handlers throws. A reply
+			// whose success field is false goes to failure.
+			if (response.success) {
+				success(this, response);
+			} else {
+				failure(this, response);
+			}
 		} else {
 			HTTPResponse response = new HTTPResponse(www.error);
 

@@ -53,11 +53,12 @@ public class SOLTEBEXAccount {
 		_password = json[KEY_PASSWORD].str;
 		_phonePrefix = json[KEY_PHONE_PREFIX].str;
 		_phone = json[KEY_PHONE].str;
-		_customerID = ((int)json[KEY_CUSTOMER_ID].n).ToString();
+		// The saved user holds the id and the subscribe flag as strings; the server sends a number and a bool.
+		_customerID = json[KEY_CUSTOMER_ID].type == JSONObject.Type.STRING ? json[KEY_CUSTOMER_ID].str : ((int)json[KEY_CUSTOMER_ID].n).ToString();
 
         if (json[KEY_SUBSCRIBE] != null)
         {
-            _subscribe = json[KEY_SUBSCRIBE].b.ToString();
+            _subscribe = json[KEY_SUBSCRIBE].type == JSONObject.Type.STRING ? json[KEY_SUBSCRIBE].str : json[KEY_SUBSCRIBE].b.ToString();
         }
         else
         {

@@ -24,8 +24,7 @@ public class SOLTEBEXAccountPanel : SOLTEBEXMenuPanel
 	protected override void Awake() {
 		base.Awake();
 
-		// A duplicate returns before taking the static, but its OnDestroy below still clears
-		// shared.
+		// A duplicate returns before taking the static.
 		if (_shared != null)
         {
             Debug.LogError("There can only be one instance of the SOLTEBEXHellAPIPanel.");
@@ -39,7 +38,7 @@ public class SOLTEBEXAccountPanel : SOLTEBEXMenuPanel
     {
         base.OnDestroy();
 
-        _shared = null;
+        if (_shared == this) _shared = null;
     }
 
     public void Init()

@@ -168,7 +168,7 @@ public class SOLTEBEXGameOverPanel : SOLTEBEXMenuPanel
           
         }, 
         delegate(HTTPRequest req, HTTPResponse response) {
-            
+            Debug.Log("PUBLISH ERROR: " + response.text);
         });
     }
     

@@ -106,7 +106,7 @@ public class SOLTEBEXLevelPanel : SOLTEBEXMenuPanel {
 			},
 		
 			(HTTPRequest request, HTTPResponse res) => {
-				
+				_labelLogin.text = "Highscores could not be retrieved";
 		});
 	}
 	

@@ -74,7 +74,7 @@ public class SOLTEBEXLoginPanel : SOLTEBEXMenuPanel {
 		string email = _inputEmail.value;
 		string password = _inputPassword.value;
 		
-		Regex emailRegex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+		Regex emailRegex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
 		Match match = emailRegex.Match (email);
 		
 		string error = null;

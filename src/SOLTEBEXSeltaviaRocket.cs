@@ -31,6 +31,8 @@ public class SOLTEBEXSeltaviaRocket : MonoBehaviour
 		if( _delegate != null )
 		{
 			_delegate.onRocketHit( this.gameObject );
+			// The rocket explodes once, though its destruction waits for the frame's end.
+			_delegate = null;
 		}
 	}
 

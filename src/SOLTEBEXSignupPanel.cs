@@ -34,7 +34,7 @@ public class SOLTEBEXSignupPanel : SOLTEBEXMenuPanel, IHDAPrefixPopupDelegate {
 	
 	public void signup() {
 		//Regex to check for valid email
-		Regex rgx = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+		Regex rgx = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
 		Match check = rgx.Match(_inputEmail.value);
 		
 		UILabel prefix = _buttonPrefix.GetComponentInChildren<UILabel>();

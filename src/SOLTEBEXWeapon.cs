@@ -75,18 +75,18 @@ public class SOLTEBEXWeapon : MonoBehaviour
 	}
 	private void Update()
 	{
-		if( _recoilClip != null && _muzzelFlash != null )
+		if( _recoilClip != null || _muzzelFlash != null )
 		{
 			_RecoilTimer -= Time.deltaTime;
 
 			// The muzzle flash goes out once less than 20% of the clip's length remains on the
-			// timer.
-			if( _RecoilTimer < _recoilClip.length * 0.2f )
+			// timer, or at once with no clip.
+			if( _muzzelFlash != null && _RecoilTimer < ( _recoilClip != null ? _recoilClip.length * 0.2f : 0 ) )
 			{
 				_muzzelFlash.SetActive( false );
 			}
 
-			if( _RecoilTimer <= 0 )
+			if( _recoilClip != null && _RecoilTimer <= 0 )
 			{
 				_animation.Stop();
 			}

@@ -101,9 +101,9 @@ public class SOLTEBEXWeaponPanel : SOLTEBEXMenuPanel
 
     public void setBullets( int count)
     {
-        // Shows (count mod 16) + 1 icons, so a count of 0 shows 1, 15 shows 16 and 16 shows 1
-        // again. Negative counts can give zero or fewer.
-        int adjustedBullets = (count % bulletCount) + 1;
+        // Shows one icon a round up to 16; a larger count shows its rounds past the last full 16,
+        // so 0 shows none, 16 shows 16 and 17 shows 1.
+        int adjustedBullets = ((count - 1) % bulletCount) + 1;
         for (int i = 0; i < bulletCount; i++)
         {
             if (adjustedBullets > i)

@@ -20,7 +20,7 @@ public struct UniWebViewMessage {
 			this.scheme = array[0];
 			var left = string.Empty;
 			for (int i = 1; i < array.Length; i++) {
-				left += array[i];
+				left += (i > 1 ? "://" : string.Empty) + array[i];
 			}
 			var path = left.Split(new char[] { '?' });
 			this.path = path[0];
@@ -28,7 +28,7 @@ public struct UniWebViewMessage {
 			if (path.Length > 1) {
 				var argArr = path[1].Split(new char[] { '&' });
 				foreach (var item in argArr) {
-					var tmp = item.Split(new char[] { '=' });
+					var tmp = item.Split(new char[] { '=' }, 2);
 					if (tmp.Length > 1) {
 						args[tmp[0]] = WWW.UnEscapeURL(tmp[1]);
 					}

@@ -7,9 +7,9 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 
 public class JSONObject {
-	private enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
+	public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
 
-	private Type type = Type.OBJECT;
+	public Type type = Type.OBJECT;
 	public float n;
 	public bool b;
 	public string str;
@@ -65,13 +65,9 @@ public class JSONObject {
 		}
 	}
 
-	// A string also reads as a number or a bool when it spells one: the saved user keeps its
-	// customer id and subscribe flag as strings and reads them back through n and b.
 	private void SetString(string value) {
 		type = Type.STRING;
 		str = value;
-		float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out n);
-		bool.TryParse(value, out b);
 	}
 
 	private void SetNumber(string text) {

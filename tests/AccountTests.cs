@@ -109,10 +109,11 @@ public class AccountTests
 		Play.Load("MainMenu");
 		string email = NewUser();
 		Assert.True(Login(email));
-		string token = SOLTEBEXAccount.AccessToken;
+		string token = SOLTEBEXAccount.AccessToken, id = SOLTEBEXAccount.currentUser.customerID;
 		Play.Field(typeof(SOLTEBEXAccount), "_currentUser").SetValue(null, null);
 		SOLTEBEXAccount user = SOLTEBEXAccount.currentUser;
-		Assert.Equal(new[] { email, "Ann", "secret1", "+64" }, new[] { user.email, user.firstname, user.password, user.phonePrefix });
+		Assert.Equal(new[] { email, "Ann", "secret1", "+64", id, "True" }, new[] { user.email, user.firstname, user.password, user.phonePrefix, user.customerID, user.subscribe });
+		Assert.NotEqual("0", id);
 		Play.Until(() => SOLTEBEXAccount.AccessToken != token);
 		Assert.NotEmpty(SOLTEBEXAccount.AccessToken);
 	}
@@ -169,6 +170,36 @@ public class AccountTests
 		}));
 		Assert.True(last.success && last.status == 200 && last.message == "Logged in" && last.token.Length > 0);
 		Assert.Equal(email, last.payload["customer"]["email"].str);
+		SOLTEBEXMutableAccount odd = Form(Guid.NewGuid().ToString("N") + "@ex.com");
+		odd.name = "A&B=C+D";
+		Assert.True(Ask((ok, no) => SOLTEBEXAccount.AccountSubmit(odd, ok, no)));
+		Assert.Equal(new[] { "A&B=C+D", "+64" }, new[] { last.payload["customer"]["first_name"].str, last.payload["customer"]["phone_prefix"].str });
+
+		// A 200 whose success field is false is a failure: the login's own failure runs, no user is saved.
+		TcpListener refusing = new TcpListener(IPAddress.Loopback, 0);
+		refusing.Start();
+		string server = Environment.GetEnvironmentVariable("SOLTEBEX_SERVER_URL");
+		try
+		{
+			System.Threading.Tasks.Task.Run(() =>
+			{
+				using TcpClient client = refusing.AcceptTcpClient();
+				NetworkStream stream = client.GetStream();
+				string got = "", body = "{\"status\":200,\"success\":false,\"message\":\"Locked\"}";
+				byte[] buffer = new byte[8192];
+				while (!got.EndsWith("&")) got += Encoding.UTF8.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length));
+				stream.Write(Encoding.UTF8.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body));
+			});
+			Environment.SetEnvironmentVariable("SOLTEBEX_SERVER_URL", "http://127.0.0.1:" + ((IPEndPoint)refusing.LocalEndpoint).Port + "/");
+			Assert.False(Login(email));
+			Assert.Equal("Locked", last.message);
+			Assert.Null(SOLTEBEXAccount.currentUser);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("SOLTEBEX_SERVER_URL", server);
+			refusing.Stop();
+		}
 
 		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
 		silent.Start();
@@ -193,14 +224,14 @@ public class AccountTests
 		Play.Load("MainMenu");
 		Play.Do("send MapPanel login");
 		Play.Do("send LoginPopup login");
-		foreach (string[] bad in new[] { new[] { "a@b", "12" }, new[] { "a@b", "secret1" }, new[] { "a@b.c", "secret1" }, new[] { "a@b.info", "secret1" }, new[] { "a@b.co", "12345" } })
+		foreach (string[] bad in new[] { new[] { "a@b", "12" }, new[] { "a@b", "secret1" }, new[] { "a@b.c", "secret1" }, new[] { "a@b.info", "12345" } })
 		{
 			Type("LoginEmail", bad[0], "LoginPassword", bad[1]);
 			Play.Do("send LoginPanel submit");
 			Assert.Equal("Invalid username or password.", Play.Text("LoginResult"));
 			Assert.Null(Play.Obj("HTTPRequest"));
 		}
-		Type("LoginEmail", "a.b-c@b-d.co.nz", "LoginPassword", "123456");
+		Type("LoginEmail", "a.b-c@b-d.co.info", "LoginPassword", "123456");
 		Play.Do("send LoginPanel submit");
 		Assert.NotNull(Play.Obj("HTTPRequest"));
 	}
@@ -221,7 +252,7 @@ public class AccountTests
 		refused("Must specify your name");
 		Type("SignupName", "Ann");
 		refused("Email specified is invalid");
-		Type("SignupEmail", Guid.NewGuid().ToString("N") + "@ex.com", "SignupPhone", "12345");
+		Type("SignupEmail", Guid.NewGuid().ToString("N") + "@ex.info", "SignupPhone", "12345");
 		refused("Phone number specified is invalid");
 		Type("SignupPhone", "123456", "SignupPassword", "12345", "SignupConfirm", "1234");
 		refused("Password must be 6 characters long");

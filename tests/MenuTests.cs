@@ -134,6 +134,8 @@ public class MenuTests
 		Assert.Equal("1+2", m.args["by"]);
 		Assert.Equal("a b", m.args["name"]);
 		Assert.Empty(new UniWebViewMessage("app://close").args);
+		m = new UniWebViewMessage("app://open?url=http://ex.com/a&data=YQ==");
+		Assert.Equal(new[] { "open", "http://ex.com/a", "YQ==" }, new[] { m.path, m.args["url"], m.args["data"] });
 		Assert.Null(new UniWebViewMessage("not a url").args);
 
 		UniWebViewEdgeInsets a = new UniWebViewEdgeInsets(1, 2, 3, 4);

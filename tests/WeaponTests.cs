@@ -21,13 +21,13 @@ public class WeaponTests
 		GameTests.Shoot("Head");
 		Assert.True(z.getHealth() <= 0);
 		Assert.Equal(39, gun.getAmmoCount());
-		Assert.Equal(8, Count("Bullet"));
+		Assert.Equal(7, Count("Bullet"));
 		Assert.True(hint.localPosition.y < -280f);
 		GameTests.Wait(() => gm.getScore() == 1);
 		Assert.Equal("1 Killed", Play.Text("ZombiesKilled"));
 		GameTests.Shoot("Waypoint1", 180);
 		Assert.Equal(0, gun.getAmmoCount());
-		Assert.Equal(1, Count("Bullet"));
+		Assert.Equal(0, Count("Bullet"));
 		Assert.Equal("MachineGun_dry", gun.audio.clip.name);
 		GameObject[] holes = EngineHost.SceneObjects.Where(o => o.name == "BulletHole").ToArray();
 		Assert.Equal(39, holes.Length);
@@ -99,7 +99,7 @@ public class WeaponTests
 		string[] current = { "weapon_pizza", "weapon_rocket", "weapon_machinegun" };
 		string[] next = { "weapon_rocket", "weapon_machinegun", "weapon_pizza" };
 		string[] bullets = { "pizza_ammo", "seltavia_ammo", "bullet" };
-		int[] icons = { 6, 7, 9 };
+		int[] icons = { 5, 6, 8 };
 		string[] meshes = { "PizzaLauncherMesh", "SeltaviaLauncherMesh", "MachineGunMesh" };
 		for (int i = 0; i < 3; i++)
 		{
@@ -170,10 +170,10 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void BulletIconsAreTheCountModSixteenPlusOne()
+	public void BulletIconsAreTheRoundsPastTheLastFullSixteen()
 	{
 		GameTests.Load("Level1");
-		int[,] cases = { { 0, 1 }, { 15, 16 }, { 16, 1 }, { 39, 8 }, { 40, 9 } };
+		int[,] cases = { { 0, 0 }, { 10, 10 }, { 16, 16 }, { 17, 1 }, { 40, 8 } };
 		for (int i = 0; i < cases.GetLength(0); i++)
 		{
 			SOLTEBEXWeaponPanel.shared.setBullets(cases[i, 0]);

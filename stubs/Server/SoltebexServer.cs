@@ -107,15 +107,15 @@ public class SoltebexServer : IDisposable
         }
     }
 
-    // Bodies as HTTPRequest sends them: "key=value&key=value&", values not escaped.
+    // Bodies as HTTPRequest sends them: "key=value&key=value&", keys and values URL-escaped.
     static Dictionary<string, string> ParseForm(string text)
     {
         Dictionary<string, string> form = new Dictionary<string, string>();
         foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
         {
             int equals = pair.IndexOf('=');
-            if (equals < 0) form[pair] = "";
-            else form[pair.Substring(0, equals)] = pair.Substring(equals + 1);
+            if (equals < 0) form[WebUtility.UrlDecode(pair)] = "";
+            else form[WebUtility.UrlDecode(pair.Substring(0, equals))] = WebUtility.UrlDecode(pair.Substring(equals + 1));
         }
         return form;
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: WWW (a real HTTP request in the background) and WWWForm.
 using System;
 using System.Collections;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
@@ -37,6 +38,7 @@ namespace UnityEngine
 			});
 		}
 
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace('+', ' ')); }
 	}
 
