@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game scenes: jobs 9-11 and 17-24 of DESIGN.md, then the rules under them.
+// The game scenes: tracking, pause, zombie waves, the demo zombie, the jukebox, game over, the tutorial,
+// day and night, soft collisions, the debug keys and the mask, then the rules under them.
 public class GameTests
 {
 	// Loads the scene with the shoot button (a static) let go.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The weapons, the weapon button, the ammo boxes and the HUD that follows them: jobs 12-16, then their rules.
+// The weapons, the weapon button, the ammo boxes and the HUD that follows them, then their rules.
 public class WeaponTests
 {
 	static SOLTEBEXWeapon Weapon(string name = "MachineGun") { return Play.Get<SOLTEBEXWeapon>(name); }
