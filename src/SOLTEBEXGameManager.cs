@@ -60,9 +60,9 @@ public class SOLTEBEXGameManager : MonoBehaviour {
     void Start () 
     {
         createMask(new Vector2(1,1), new Vector2(20, 20));
-        int currentTime = System.DateTime.Now.Hour;
+        int currentHour = System.DateTime.Now.Hour;
         
-        if (currentTime > 6 && currentTime < 18)
+        if (currentHour > 6 && currentHour < 18)
         {
              setLightMaps(LightmapType.day);
         }

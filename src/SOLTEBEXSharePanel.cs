@@ -31,14 +31,14 @@ public class SOLTEBEXSharePanel : SOLTEBEXMenuPanel {
 		labelResult.text = "Sharing Code...";
 		
 		SOLTEBEXAccount.currentUser.share(inputEmail.value, SOLTEBEXGameManager.GetShared().shareID,
-			(HTTPRequest RequiresLink, HTTPResponse res) => {
+			(HTTPRequest req, HTTPResponse res) => {
 			Debug.Log("SHARE SUCCESSFUL");
 			labelResult.text = "Share Successful!";
 			inputEmail.value =  string.Empty;
 			Invoke("TimedClose",1);
 		},
 		
-		(HTTPRequest RequiresLink,HTTPResponse res) => {
+		(HTTPRequest req,HTTPResponse res) => {
 			labelResult.text = "Share Failed!";
 		});
 	}
