@@ -144,7 +144,6 @@ public class SOLTEBEXAccount {
 		}, failed);
 			
 		System.Guid guid = System.Guid.NewGuid();
-		JSONObject json = new JSONObject();
 			
 		request.form.Add(KEY_EMAIL,email);
 		request.form.Add(KEY_PASSWORD,password);

@@ -31,7 +31,7 @@ public class SOLTEBEXDemoZombie : SOLTEBEXZombie
 
 		GameObject explosion = (GameObject)Instantiate( _explosionParticle, transform.position, Quaternion.identity );
 		Destroy( explosion, 5 );
-		Destroy( base.gameObject );
+		Destroy( gameObject );
 		_zombieDelegate.OnZombieKilled( this );
 	}
 
@@ -43,7 +43,7 @@ public class SOLTEBEXDemoZombie : SOLTEBEXZombie
 		yield return new WaitForSeconds( zm.getDeathClip().length * 0.6f );
 		GameObject explosion = (GameObject)Instantiate( _explosionParticle, transform.position, Quaternion.identity );
 		Destroy( explosion, 5 );
-		Destroy( base.gameObject );
+		Destroy( gameObject );
 		_zombieDelegate.OnZombieKilled( this );
 	}
 }

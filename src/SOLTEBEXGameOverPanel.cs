@@ -192,7 +192,6 @@ public class SOLTEBEXGameOverPanel : SOLTEBEXMenuPanel
                     JSONObject obj = scoreList[i];
                     
                     string name = obj["user"]["name"].str;
-                    string id = obj["user"]["id"].str;
                     string score = obj["score"].n.ToString();
                     
                     label.text = name + " - " + score;

@@ -122,7 +122,6 @@ public class SOLTEBEXLevelPanel : SOLTEBEXMenuPanel {
 			if(i < scores.Count) {
 				JSONObject score = scores[i];
 				string name = score["user"]["name"].str;
-				string id = score["user"]["id"].str;
 				string value = score["score"].n.ToString();
 				
 				label.text = name + " - " + value;

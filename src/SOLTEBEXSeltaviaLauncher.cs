@@ -64,7 +64,7 @@ public class SOLTEBEXSeltaviaLauncher : SOLTEBEXWeapon, IRocketDelegate
 			// Parenting to the image target makes the rockets move with the tracked scene.
 			rocket.transform.parent = imageTarget.transform;
 
-			SOLTEBEXSeltaviaRocket rocketComponent = rocket.GetComponent<SOLTEBEXSeltaviaRocket>() as SOLTEBEXSeltaviaRocket;
+			SOLTEBEXSeltaviaRocket rocketComponent = rocket.GetComponent<SOLTEBEXSeltaviaRocket>();
 			rocketComponent.setDelegate( this );
 		}
 	}

@@ -87,7 +87,7 @@ public class SOLTEBEXWeaponPanel : SOLTEBEXMenuPanel
         {
             // Clones stack upward from the first bullet, 18 units apart: bullet 15 sits 270 units
             // above bullet 0.
-            bulletArray[i] = (GameObject)(GameObject.Instantiate(_firstBullet));
+            bulletArray[i] = (GameObject)GameObject.Instantiate(_firstBullet);
             bulletArray[i].transform.parent = _firstBullet.transform.parent;
             bulletArray[i].transform.localPosition = _firstBullet.transform.localPosition + new Vector3(0,i*bulletOffsetY,0);
             bulletArray[i].transform.rotation = _firstBullet.transform.rotation;

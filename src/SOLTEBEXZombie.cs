@@ -126,9 +126,7 @@ public class SOLTEBEXZombie : SOLTEBEXWaypointFollower, IDamageReciever
 			
 			animation.CrossFade( deathClip.name );
 
-			AnimationState animaiton = animation[deathClip.name];
-
-			animaiton.speed = _deathAnimationSpeed;
+			animation[deathClip.name].speed = _deathAnimationSpeed;
 
 			// Waits for whichever is longer, the hit sound or the death clip, before reporting the
 			// kill.
@@ -324,9 +322,8 @@ public class SOLTEBEXZombie : SOLTEBEXWaypointFollower, IDamageReciever
 
 	public void instantDeath()
 	{
-		IDamageReciever me = this as IDamageReciever;
 		// Deals exactly the remaining health, which takes it through the normal death path.
-		me.OnRecieveDamage( _health );
+		( (IDamageReciever)this ).OnRecieveDamage( _health );
 	}
 
 	#endregion
