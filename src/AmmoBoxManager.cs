@@ -38,7 +38,7 @@ public class AmmoBoxManager : MonoBehaviour
 	#region PRIVATE
 	
 
-	private List<UnityEngine.Vector3> _spawnPositions;
+	private List<Vector3> _spawnPositions;
 	private List<AmmoBox> _ammoBoxlist;
 
 	private GameObject ammoBoxSpawnPointHolder;

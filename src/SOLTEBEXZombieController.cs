@@ -23,7 +23,7 @@ public class SOLTEBEXZombieController : MonoBehaviour, IZombieDelegate
 	private List<SOLTEBEXZombie> _allZombies = new List<SOLTEBEXZombie>();
 	
 	[SerializeField]
-	private List<List<UnityEngine.AudioClip>> _spawnClips = new List<List<AudioClip>>();
+	private List<List<AudioClip>> _spawnClips = new List<List<AudioClip>>();
 	
 	private List<SOLTEBEXWaypointFollower> followerList = new List<SOLTEBEXWaypointFollower>();	//List of zombies and datram to soft collision
 	
@@ -309,9 +309,9 @@ public class SOLTEBEXZombieController : MonoBehaviour, IZombieDelegate
 		
 		_allZombies.Add(zombie);
 		
-		List<UnityEngine.AudioClip> spawnClipList = _spawnClips[zombieIndex];
+		List<AudioClip> spawnClipList = _spawnClips[zombieIndex];
 		
-		UnityEngine.AudioClip spawnClip = spawnClipList[Random.Range(0, spawnClipList.Count)];
+		AudioClip spawnClip = spawnClipList[Random.Range(0, spawnClipList.Count)];
 		
 		audio.PlayOneShot(spawnClip);
 		

@@ -3,9 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-#if UNITY_IOS
-#endif
-
 public struct UniWebViewMessage {
 	public string rawMessage { get; private set; }
 	public string scheme { get; private set; }
