@@ -20,20 +20,15 @@ public static class SOLTEBEXFacebook {
 	}
 
 	public static void publish(int score, HTTPRequest.RequestResponse success, HTTPRequest.RequestResponse failure) {
-		HTTPRequest request = new HTTPRequest(setting("SOLTEBEX_GRAPH_URL", DEFAULT_GRAPH_URL) + "me/scores", HTTPMethod.Post, success, failure);
+		HTTPRequest request = new HTTPRequest(SOLTEBEXServer.Setting("SOLTEBEX_GRAPH_URL", DEFAULT_GRAPH_URL) + "me/scores", HTTPMethod.Post, success, failure);
 		request.form.Add("access_token", FB.AccessToken);
 		request.form.Add("score", score.ToString());
 		request.execute();
 	}
 
 	public static void scores(HTTPRequest.RequestResponse success, HTTPRequest.RequestResponse failure) {
-		string url = setting("SOLTEBEX_GRAPH_URL", DEFAULT_GRAPH_URL) + setting("SOLTEBEX_FB_APP_ID", DEFAULT_APP_ID) + "/scores?access_token=" + FB.AccessToken;
+		string url = SOLTEBEXServer.Setting("SOLTEBEX_GRAPH_URL", DEFAULT_GRAPH_URL) + SOLTEBEXServer.Setting("SOLTEBEX_FB_APP_ID", DEFAULT_APP_ID) + "/scores?access_token=" + FB.AccessToken;
 		HTTPRequest request = new HTTPRequest(url, HTTPMethod.Get, success, failure);
 		request.execute();
-	}
-
-	private static string setting(string name, string fallback) {
-		string value = Environment.GetEnvironmentVariable(name);
-		return string.IsNullOrEmpty(value) ? fallback : value;
 	}
 }
